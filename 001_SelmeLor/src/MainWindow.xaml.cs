@@ -1,0 +1,57 @@
+using System;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Navigation;
+using System.Windows.Markup;
+using System.ComponentModel;
+
+namespace SelmeLor
+{
+    /// <summary>
+    /// Interaction logic for MainWindow.xaml
+    /// </summary>
+    public partial class MainWindow : Window
+    {
+        public MainWindow()
+        {
+            InitializeComponent();
+            Application.Current.MainWindow = this;
+
+            Loaded += MainWindow_Loaded;
+		}
+
+        private void MainWindow_Loaded(object e, RoutedEventArgs s)
+        {
+            ChangeView(new HomePage());
+        }
+
+        public void ChangeView(Page view)
+        {
+            frame.NavigationService.Navigate(view);
+        }
+
+        public void mainWindow_Closing(object sender, CancelEventArgs e)
+        {
+            if (frame.Content.GetType() == typeof(EditZone))
+            {
+				EditZone? nav = frame.Content as EditZone;
+
+				if (nav!.isSaved == false && nav.changed == true)
+				{
+					MessageBoxResult result = MessageBox.Show("Do you want to save the file ?", "Confirmation",
+	MessageBoxButton.YesNoCancel, MessageBoxImage.Warning);
+					if (result == MessageBoxResult.Yes)
+					{
+						nav?.OnSaveZone_Button(this, new RoutedEventArgs());
+					}
+					else if (result == MessageBoxResult.Cancel)
+					{
+						e.Cancel = true;
+						return;
+					}
+				}
+			}
+			Environment.Exit(0);
+		}
+    }
+}

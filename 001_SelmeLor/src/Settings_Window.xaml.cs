@@ -1,0 +1,89 @@
+using CommonError.CommsErrors;
+using Microsoft.Win32;
+using SpecialFeatures;
+using SpecialFeatures.Common;
+using SpecialFeatures.Common.Comms;
+using SpecialFeatures.Common.Device;
+using SpecialFeatures.DeviceDiscovery;
+using SpecialFeatures.Protocol;
+using System;
+using System.IO;
+using System.Windows;
+using System.Windows.Input;
+
+
+namespace SelmeLor
+{
+    /// <summary>
+    /// Interaction logic for SettingsWindow.xaml
+    /// </summary>
+    public partial class SettingsWindow : Window
+    {
+        public string FolderPathSetting { get; set; }
+        public SettingsWindow()
+        {
+            InitializeComponent();
+
+            Folder_Textbox.Text = GetSaveFolderPath();
+            InfoLabel.Visibility = Visibility.Visible;
+            InfoLabel.Content = "";
+        }
+        private string GetSaveFolderPath()
+        {
+            string currentAssemblyDirectory = Directory.GetCurrentDirectory();
+            if (currentAssemblyDirectory == null)
+            {
+                throw new InvalidOperationException("Error retrieving the application path.");
+            }
+
+            string toolSettingsPath = currentAssemblyDirectory + "\\Settings\\ToolSettings.xml";
+
+            var doc = new System.Xml.XmlDocument();
+            doc.Load(toolSettingsPath);
+            var node = doc.SelectSingleNode("//settings//savefolder");
+
+            return node.InnerText;
+        }
+        private void Button_Click(object sender, RoutedEventArgs e)
+        {
+            OpenFolderDialog dlg = new OpenFolderDialog();
+            dlg.Multiselect = false;
+
+            if (dlg.ShowDialog() == true)
+            {
+                Folder_Textbox.Text = dlg.FolderName;
+                SaveStringToXML(Folder_Textbox.Text.Trim());
+                InfoLabel.Visibility = Visibility.Visible;
+                InfoLabel.Content = "Folder saved.";
+            }
+        }
+        private void SaveStringToXML(string SaveFolder)
+        {
+            string currentAssemblyDirectory = Directory.GetCurrentDirectory();
+            if (currentAssemblyDirectory == null)
+            {
+                throw new InvalidOperationException("Error retrieving the Telvirix Cloning Tool application path.");
+            }
+
+            string toolSettingsPath = currentAssemblyDirectory + "\\Settings\\ToolSettings.xml";
+
+            var doc = new System.Xml.XmlDocument();
+            doc.Load(toolSettingsPath);
+            var node = doc.SelectSingleNode("//settings//savefolder");
+
+            node.InnerText = SaveFolder;
+
+            doc.Save(toolSettingsPath);
+        }
+
+        private void StackPanel_MouseDown(object sender, MouseButtonEventArgs e)
+        {
+            if (e.ChangedButton == MouseButton.Left)
+            {
+                this.DragMove();
+            }
+        }
+
+
+    }
+}
