@@ -10,7 +10,7 @@ namespace SpecialFeatures.Common
 
     public interface ICommsHandler
     {
-        void OpenPort(int timeout);
+        void OpenPort(int timeout = Constants.DefaultOpenTimeout);
         void ClosePort();
         int AvailableReadBytesCount { get; }
         int ReceiveTimeout { get; set; } // in milliseconds

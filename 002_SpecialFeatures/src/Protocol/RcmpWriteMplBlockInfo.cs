@@ -1,5 +1,4 @@
 using CommonError.CommsErrors;
-using CommonError.ErrorHandling;
 using SpecialFeatures.Common.Utility;
 using SpecialFeatures.RcmpMessageData;
 

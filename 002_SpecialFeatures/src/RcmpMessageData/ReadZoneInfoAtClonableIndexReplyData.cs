@@ -1,4 +1,3 @@
-using SpecialFeatures.Clone;
 using System;
 using System.Text;
 using CommonError.CommsErrors;
