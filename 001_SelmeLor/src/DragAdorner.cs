@@ -12,6 +12,7 @@ namespace SelmeLor
         private VisualBrush brush;
 
         public Point CenterOffset;
+        private Point position;
 
         public DragAdorner(UIElement adornedElement)
             : base(adornedElement)
@@ -29,6 +30,26 @@ namespace SelmeLor
                     brush.Opacity = 0.7;
                 }
             }
+        }
+
+        /// <summary>
+        /// Moves the adorner to a point relative to the adorned element.
+        /// </summary>
+        public void SetPosition(Point point)
+        {
+            position = point;
+            (VisualTreeHelper.GetParent(this) as AdornerLayer)?.Update(AdornedElement);
+        }
+
+        /// <summary>
+        /// Places the adorner at its position over the adorned element.
+        /// </summary>
+        public override GeneralTransform GetDesiredTransform(GeneralTransform transform)
+        {
+            var result = new GeneralTransformGroup();
+            result.Children.Add(new TranslateTransform(position.X, position.Y));
+            result.Children.Add(base.GetDesiredTransform(transform));
+            return result;
         }
 
         protected override void OnRender(DrawingContext drawingContext)

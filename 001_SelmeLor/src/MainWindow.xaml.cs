@@ -12,6 +12,11 @@ namespace SelmeLor
     /// </summary>
     public partial class MainWindow : Window
     {
+        /// <summary>
+        /// The frame that shows the pages of the tool.
+        /// </summary>
+        public Frame MainPage { get { return frame; } }
+
         public MainWindow()
         {
             InitializeComponent();

@@ -19,15 +19,6 @@ namespace SelmeLor
     /// </summary>
     public partial class SettingsWindow : Window
     {
-        public string FolderPathSetting { get; set; }
-        public SettingsWindow()
-        {
-            InitializeComponent();
-
-            Folder_Textbox.Text = GetSaveFolderPath();
-            InfoLabel.Visibility = Visibility.Visible;
-            InfoLabel.Content = "";
-        }
         private string GetSaveFolderPath()
         {
             string currentAssemblyDirectory = Directory.GetCurrentDirectory();
@@ -51,8 +42,9 @@ namespace SelmeLor
 
             if (dlg.ShowDialog() == true)
             {
-                Folder_Textbox.Text = dlg.FolderName;
-                SaveStringToXML(Folder_Textbox.Text.Trim());
+                folderPathTextBox.Text = dlg.FolderName;
+                FolderPathSetting = folderPathTextBox.Text.Trim();
+                SaveStringToXML(FolderPathSetting);
                 InfoLabel.Visibility = Visibility.Visible;
                 InfoLabel.Content = "Folder saved.";
             }

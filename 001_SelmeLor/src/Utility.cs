@@ -6,10 +6,8 @@ using static System.Net.Mime.MediaTypeNames;
 using System.Xml;
 using System.Windows;
 
-using PritatroCustomError_DataRepresentation;
 using System.Net.NetworkInformation;
 using System.Security.Cryptography;
-using Special_Features;
 using System.Xml.Serialization;
 using System.ComponentModel;
 
