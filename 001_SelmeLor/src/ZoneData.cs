@@ -105,16 +105,7 @@ namespace SelmeLor
             zone.TopZoneDisplayMaxLength = exists.ZoneTextSizeTop;
             zone.FCC_Mandate = exists.FccMandatedBandwidth;
             zone.cloneStatus = exists.CloneZoneStatus;
-            zone.RadioType = new RadioType
-            {
-                VHF = exists.Vhf,
-                UHF = exists.UhfR1,
-                UHF2 = exists.UhfR2,
-                Extended_UHF = exists.UhfR1Ext,
-                seven_by_eightHundred = exists.SevenEightHundred,
-                eight_by_nineHundred = exists.EightNineHundred,
-                nineHundred = exists.NineHundred
-            };
+            zone.RadioType = CloneRules.BandsOf(exists);
 
             zone.mplList = FromRadio(mpl);
 

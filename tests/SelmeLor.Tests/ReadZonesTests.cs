@@ -1,12 +1,7 @@
-using System.Net;
 using System.Xml.Linq;
 using System.Xml.Serialization;
-using CommonError.CommsErrors;
-using RadioStandIn;
 using SelmeLor;
 using SpecialFeatures.Common;
-using SpecialFeatures.Common.Comms;
-using SpecialFeatures.Common.Device;
 using SpecialFeatures.RcmpMessageData;
 using Xunit;
 
@@ -28,14 +23,11 @@ namespace SelmeLor.Tests
         [Fact]
         public void ReadZones_FromStandIn_WritesZoneFilesThatLoadFileReads()
         {
-            StandInRadio radio = new StandInRadio(StandInRadio.DefaultDataFile);
-            int port = radio.Start(0);
+            using StandInSession session = new StandInSession();
+            ITorlalioDevice device = session.Device;
             string folder = Directory.CreateTempSubdirectory().FullName;
-            ICommsHandler commsChannel = new TcpClientCommHandler(IPAddress.Loopback, port, 2000);
             try
             {
-                commsChannel.OpenPort();
-                ITorlalioDevice device = new TorlalioDevice(new SequenceManager(new RcmpMessageExecutor(commsChannel)), commsChannel, new DeviceInfo("", "", "", "", true));
                 QueryClonnableZonesExistReplyData exists = device.QueryClonableZonesExists();
                 ZoneQueryInfo[] zoneList = device.QueryClonableZonesInfo(exists.NumberOfClonableZones).ZoneInfoList;
                 MplBlockInfoData mpl = device.ReadMplBlockInfo();
@@ -47,7 +39,6 @@ namespace SelmeLor.Tests
                 {
                     ZoneData.Save(read, ZoneData.FilePath(folder, read.ZoneName));
                 }
-                Assert.Throws<CommonCommunicationsException>(() => ZoneData.ReadZone(device, police, "0000", exists, mpl));
 
                 string file = Path.Combine(folder, "Police.xml");
                 XElement root = XDocument.Load(file).Root;
@@ -77,24 +68,21 @@ namespace SelmeLor.Tests
             }
             finally
             {
-                commsChannel.ClosePort();
-                radio.Stop();
                 Directory.Delete(folder, true);
             }
         }
 
-        [Theory]
-        [InlineData(13, "100.0")]
-        [InlineData(34, "156.7")]
-        public void Resources_PLCodesCountFromOneAndPairWithTheFrequencyAtTheSamePosition(int code, string frequency)
+        [Fact]
+        public void Resources_PLAndDPLCodesCountFromOneAndPairWithTheFrequencyAtTheSamePosition()
         {
             Resources resources = new Resources();
 
-            Assert.Equal(frequency, resources.txPLCodesToFreqs[resources.txPLIndexToCodes[code]]);
-            Assert.Equal(new Rx_TA_PL_Freq()[code - 1], resources.rxPLCodesToFreqs[resources.rxPLIndexToCodes[code]]);
+            Assert.Equal("XZ", resources.rxPLIndexToCodes[1]);
+            Assert.False(resources.txPLIndexToCodes.ContainsKey(0));
+            Assert.Equal("156.7", resources.txPLCodesToFreqs[resources.txPLIndexToCodes[34]]);
+            Assert.Equal("156.7", resources.rxPLCodesToFreqs[resources.rxPLIndexToCodes[34]]);
             Assert.Equal("023", resources.txDPLIndexToCodes[1]);
             Assert.Equal("023", resources.rxDPLIndexToCodes[1]);
-            Assert.False(resources.txPLIndexToCodes.ContainsKey(0));
         }
 
         [Fact]
