@@ -61,6 +61,7 @@ namespace SelmeLor.Tests
             else
             {
                 Assert.Contains("PasswordVerificationFailure", Assert.Throws<CommonCommunicationsException>(Clone).Message);
+                Assert.Contains("IncorrectMode", Assert.Throws<CommonCommunicationsException>(() => device.WriteMplBlockInfo(mpl)).Message);   // the failed clone left clone mode
             }
         }
 

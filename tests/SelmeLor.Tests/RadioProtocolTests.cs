@@ -4,6 +4,7 @@ using CommonError.CommsErrors;
 using SpecialFeatures.Common;
 using SpecialFeatures.Common.Comms;
 using SpecialFeatures.Common.Device;
+using SpecialFeatures.DeviceDiscovery;
 using SpecialFeatures.Protocol;
 using SpecialFeatures.RcmpMessageData;
 using Xunit;
@@ -52,6 +53,34 @@ namespace SelmeLor.Tests
             Assert.Equal("Police", police.ZoneAlias);
             Assert.Equal(1, police.ZoneProtection);
             Assert.Equal(458650000 / 5, police.ChannelsArray[0].TxFrequency);
+        }
+
+        [Fact]
+        public void ChannelsPackedByChannelDataParseBackEqual()
+        {
+            using var session = new StandInSession();
+            ReadZoneInfoAtClonableIndexReplyData zone = session.Device.ReadZoneInfoAtClonableIndex(1, RcmpConstants.PasswordEncodingType.UCS2, "", 1, 3);
+            ChannelData[] channels = zone.ChannelsArray;
+            channels[1].RxTaNetworkID = 40000;
+            channels[2].PLDeviation = 300;
+
+            byte[] packed = new ChannelData().MapFieldsToBytes(channels, zone.ChannelAliasSize, zone.TopDisplayChannelAliasSize, zone.ChannelAliasCharEncoding);
+
+            int size = packed.Length / channels.Length;
+            Assert.Equal(zone.ChanDataStructureSize, size);
+            ChannelData[] parsed = Enumerable.Range(0, channels.Length)
+                .Select(entry => new ChannelData(packed.Skip(entry * size).Take(size).ToArray(), zone.ChannelAliasSize, zone.TopDisplayChannelAliasSize,
+                                                 zone.ChannelAliasCharEncoding, zone.TopDisplayChanAliasCharEncoding)).ToArray();
+            Assert.Equivalent(channels, parsed, strict: true);
+        }
+
+        [Fact]
+        public void DeviceLocatorWithNoRadioConnectedNowForgetsTheEarlierOne()
+        {
+            var locator = new DeviceLocator { DevInfo = new DeviceInfo("radio", "00", "192.168.10.1", "Pritatro TELVIRIX", true) };
+
+            Assert.Equal("", locator.GetConnectedDeviceInfo().IPAddress);
+            Assert.Empty(locator.ConnectedTorlalioDevices);
         }
 
         [Fact]

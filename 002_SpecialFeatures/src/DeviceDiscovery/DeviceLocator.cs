@@ -49,6 +49,7 @@ namespace SpecialFeatures.DeviceDiscovery
         {
             networkInterfaces = NetworkInterface.GetAllNetworkInterfaces();
             torlalioInterfaces = new List<NetworkInterface>();
+            DevInfo = new DeviceInfo("", "", "", "", true);
 
             try
             {

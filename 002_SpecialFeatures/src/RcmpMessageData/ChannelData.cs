@@ -47,7 +47,7 @@ namespace SpecialFeatures.RcmpMessageData
         int chanAliasEncode;
         int topDispAliasEncode;
         int channelNoBytesSize = 2;
-        int otherChanDataBytesSize = 34;
+        int otherChanDataBytesSize = 41;
         byte[] chanData;
 
         public ushort ChannelNumber { get => channelNumber; set => channelNumber = value; }
@@ -126,7 +126,7 @@ namespace SpecialFeatures.RcmpMessageData
                     switch (i)
                     {
                         case 0:
-                            channelNumber = (ushort)Convert.ToInt16((channelData[i] << 8) + channelData[++i]);
+                            channelNumber = Convert.ToUInt16((channelData[i] << 8) + channelData[++i]);
                             break;
                         case 2:
                             // read the channel alias from the reply data and decode it
@@ -167,15 +167,15 @@ namespace SpecialFeatures.RcmpMessageData
                             break;
                         case 13:
                             rxTaNetworkID =
-                                (ushort)Convert.ToInt16((otherChamDataArray[i] << 8) + otherChamDataArray[++i]);
+                                Convert.ToUInt16((otherChamDataArray[i] << 8) + otherChamDataArray[++i]);
                             break;
                         case 15:
                             txNetworkID =
-                                (ushort)Convert.ToInt16((otherChamDataArray[i] << 8) + otherChamDataArray[++i]);
+                                Convert.ToUInt16((otherChamDataArray[i] << 8) + otherChamDataArray[++i]);
                             break;
                         case 17:
                             directNetworkID =
-                                (ushort)Convert.ToInt16((otherChamDataArray[i] << 8) + otherChamDataArray[++i]);
+                                Convert.ToUInt16((otherChamDataArray[i] << 8) + otherChamDataArray[++i]);
                             break;
                         case 19:
                             userSelectablePLType = Convert.ToInt16(otherChamDataArray[i]);
@@ -239,7 +239,7 @@ namespace SpecialFeatures.RcmpMessageData
                             break;
                         case 39:
                             plDeviation =
-                                (ushort)Convert.ToInt16((otherChamDataArray[i] << 8) + otherChamDataArray[++i]);
+                                Convert.ToUInt16((otherChamDataArray[i] << 8) + otherChamDataArray[++i]);
                             break;
                     }
                 }
@@ -327,10 +327,10 @@ namespace SpecialFeatures.RcmpMessageData
         public override byte[] MapFieldsToBytes(ChannelData[] chanDataArray, int frontChanAliasSz,
             int topChanAliasSz, int chanAliasEncodeType)
         {
-            int NumberOfEntries = chanDataArray.Length - 1;
-            int chandatasetArrayLen = ((frontChanAliasSz + 1) * NumberOfEntries) +
-                                      ((topChanAliasSz + 1) * NumberOfEntries) +
-                                      (channelNoBytesSize + otherChanDataBytesSize);
+            int NumberOfEntries = chanDataArray.Length;
+            int chandatasetArrayLen = (frontChanAliasSz * NumberOfEntries) +
+                                      (topChanAliasSz * NumberOfEntries) +
+                                      ((channelNoBytesSize + otherChanDataBytesSize) * NumberOfEntries);
             byte[] mChannelDataReplyArray = new Byte[chandatasetArrayLen];
 
 
@@ -346,7 +346,7 @@ namespace SpecialFeatures.RcmpMessageData
                         {
                             case 0:
                                 // Channel Number
-                                Byte[] bChanNo = BitConverter.GetBytes(chanDataArray[j].ChannelNumber);
+                                Byte[] bChanNo = BitConverter.GetBytes(chanDataArray[i].ChannelNumber);
                                 if (BitConverter.IsLittleEndian)
                                 {
                                     Array.Reverse(bChanNo);
@@ -355,20 +355,20 @@ namespace SpecialFeatures.RcmpMessageData
                                 Buffer.BlockCopy(bChanNo, 0, tempArray, j, bChanNo.Length);
                                 j = j + 1;
                                 break;
-                            case 3:
+                            case 2:
                                 // Channel Alias
                                 int currIdx = j;
                                 Byte[] bChannelAlias = GetAliasBytes(chanDataArray[i].ChannelAlias,
-                                    chanDataArray[i].chanAliasSize, chanAliasEncodeType);
+                                    frontChanAliasSz, chanAliasEncodeType);
                                 Buffer.BlockCopy(bChannelAlias, 0, tempArray, currIdx, bChannelAlias.Length);
-                                currIdx = currIdx + chanDataArray[i].chanAliasSize;
+                                currIdx = currIdx + frontChanAliasSz;
 
                                 // Top display Channel Name
                                 Byte[] bTopDisplayChannelAlias = GetAliasBytes(chanDataArray[i].TopDisplayChannelAlias,
-                                    chanDataArray[i].topDisplayChanAliasSize, chanAliasEncodeType);
+                                    topChanAliasSz, chanAliasEncodeType);
                                 Buffer.BlockCopy(bTopDisplayChannelAlias, 0, tempArray, currIdx,
                                     bTopDisplayChannelAlias.Length);
-                                currIdx = currIdx + chanDataArray[i].topDisplayChanAliasSize;
+                                currIdx = currIdx + topChanAliasSz;
 
                                 // Other Channel Parameters
                                 Byte[] bOtherChannelParam = new Byte[otherChanDataBytesSize];
@@ -385,7 +385,7 @@ namespace SpecialFeatures.RcmpMessageData
                                             }
 
                                             Buffer.BlockCopy(bRxTaFreq, 0, bOtherChannelParam, k,
-                                                bOtherChannelParam.Length);
+                                                bRxTaFreq.Length);
                                             j = j + 3;
                                             break;
                                         case 4:
@@ -397,7 +397,7 @@ namespace SpecialFeatures.RcmpMessageData
                                             }
 
                                             Buffer.BlockCopy(txFreq, 0, bOtherChannelParam, k,
-                                                bOtherChannelParam.Length);
+                                                txFreq.Length);
                                             j = j + 3;
                                             break;
                                         case 8:
@@ -409,7 +409,7 @@ namespace SpecialFeatures.RcmpMessageData
                                             }
 
                                             Buffer.BlockCopy(dirFreq, 0, bOtherChannelParam, k,
-                                                bOtherChannelParam.Length);
+                                                dirFreq.Length);
                                             j = j + 3;
                                             break;
                                         case 12:
@@ -426,7 +426,7 @@ namespace SpecialFeatures.RcmpMessageData
                                             }
 
                                             Buffer.BlockCopy(rxTaNetID, 0, bOtherChannelParam, k,
-                                                bOtherChannelParam.Length);
+                                                rxTaNetID.Length);
                                             j = j + 1;
                                             break;
                                         case 15:
@@ -438,7 +438,7 @@ namespace SpecialFeatures.RcmpMessageData
                                             }
 
                                             Buffer.BlockCopy(txNetworkID, 0, bOtherChannelParam, k,
-                                                bOtherChannelParam.Length);
+                                                txNetworkID.Length);
                                             j = j + 1;
                                             break;
                                         case 17:
@@ -450,7 +450,7 @@ namespace SpecialFeatures.RcmpMessageData
                                             }
 
                                             Buffer.BlockCopy(dirNetworkID, 0, bOtherChannelParam, k,
-                                                bOtherChannelParam.Length);
+                                                dirNetworkID.Length);
                                             j = j + 1;
                                             break;
                                         case 19:
@@ -459,57 +459,91 @@ namespace SpecialFeatures.RcmpMessageData
                                                 Convert.ToByte(chanDataArray[i].userSelectablePLType);
                                             break;
                                         case 20:
+                                            // txMode
+                                            bOtherChannelParam[k] = Convert.ToByte(chanDataArray[i].txMode);
+                                            break;
+                                        case 21:
+                                            // digitalModulator
+                                            bOtherChannelParam[k] = Convert.ToByte(chanDataArray[i].digitalModulator);
+                                            break;
+                                        case 22:
+                                            // rxUnmuteRule
+                                            bOtherChannelParam[k] = Convert.ToByte(chanDataArray[i].rxUnmuteRule);
+                                            break;
+                                        case 23:
+                                            // rxSignallingType
+                                            bOtherChannelParam[k] = Convert.ToByte(chanDataArray[i].rxSignallingType);
+                                            break;
+                                        case 24:
+                                            // taMode
+                                            bOtherChannelParam[k] = Convert.ToByte(chanDataArray[i].taMode);
+                                            break;
+                                        case 25:
+                                            // userSelectableDirectMode
+                                            bOtherChannelParam[k] = Convert.ToByte(chanDataArray[i].userSelectableDirectMode);
+                                            break;
+                                        case 26:
                                             // rxTaSquelchType
                                             bOtherChannelParam[k] = Convert.ToByte(chanDataArray[i].rxTaSquelchType);
                                             break;
-                                        case 21:
+                                        case 27:
                                             // rxTaPLCode
                                             bOtherChannelParam[k] = Convert.ToByte(chanDataArray[i].rxTaPLCode);
                                             break;
-                                        case 22:
+                                        case 28:
                                             // rxTaDPLCode
                                             bOtherChannelParam[k] = Convert.ToByte(chanDataArray[i].rxTaDPLCode);
                                             break;
-                                        case 23:
+                                        case 29:
                                             // rxTaDPLInvert
                                             bOtherChannelParam[k] = Convert.ToByte(chanDataArray[i].rxTaDPLInvert);
                                             break;
-                                        case 24:
+                                        case 30:
+                                            // txSignallingType
+                                            bOtherChannelParam[k] = Convert.ToByte(chanDataArray[i].txSignallingType);
+                                            break;
+                                        case 31:
                                             // txSquelchType
                                             bOtherChannelParam[k] =
                                                 Convert.ToByte(chanDataArray[i].txSquelchType);
                                             break;
-                                        case 25:
+                                        case 32:
                                             // txPLCode
                                             bOtherChannelParam[k] = Convert.ToByte(chanDataArray[i].txPLCode);
                                             break;
-                                        case 26:
+                                        case 33:
                                             // txDPLCode
                                             bOtherChannelParam[k] = Convert.ToByte(chanDataArray[i].txDPLCode);
                                             break;
-                                        case 27:
+                                        case 34:
                                             // txDPLInvert
                                             bOtherChannelParam[k] = Convert.ToByte(chanDataArray[i].txDPLInvert);
                                             break;
-                                        case 28:
+                                        case 35:
                                             // directSquelchType
                                             bOtherChannelParam[k] = Convert.ToByte(chanDataArray[i].directSquelchType);
                                             break;
-                                        case 29:
+                                        case 36:
                                             // directPLCode
                                             bOtherChannelParam[k] = Convert.ToByte(chanDataArray[i].directPLCode);
                                             break;
-                                        case 30:
+                                        case 37:
                                             // directDPLCode
                                             bOtherChannelParam[k] = Convert.ToByte(chanDataArray[i].directDPLCode);
                                             break;
-                                        case 31:
+                                        case 38:
                                             // directDPLInvert
                                             bOtherChannelParam[k] = Convert.ToByte(chanDataArray[i].directDPLInvert);
                                             break;
-                                        case 32:
+                                        case 39:
                                             // plDeviation
-                                            bOtherChannelParam[k] = Convert.ToByte(chanDataArray[i].plDeviation);
+                                            Byte[] plDev = BitConverter.GetBytes(chanDataArray[i].plDeviation);
+                                            if (BitConverter.IsLittleEndian)
+                                            {
+                                                Array.Reverse(plDev);
+                                            }
+
+                                            Buffer.BlockCopy(plDev, 0, bOtherChannelParam, k, plDev.Length);
                                             break;
                                     }
                                 }
@@ -519,6 +553,8 @@ namespace SpecialFeatures.RcmpMessageData
                                 break;
                         }
                     }
+
+                    Buffer.BlockCopy(tempArray, 0, mChannelDataReplyArray, i * tempArray.Length, tempArray.Length);
                 }
             }
             catch (Exception e)

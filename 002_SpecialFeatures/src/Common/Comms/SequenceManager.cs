@@ -199,9 +199,15 @@ namespace SpecialFeatures.Common.Comms
             try
             {
                 EnterCloneMode();
-                WriteMplBlockInfo(mPLWriteData);
-                WriteZoneInfoAtClonableIndex(zoneWriteData);
-                ExitCloneMode();
+                try
+                {
+                    WriteMplBlockInfo(mPLWriteData);
+                    WriteZoneInfoAtClonableIndex(zoneWriteData);
+                }
+                finally
+                {
+                    ExitCloneMode();
+                }
             }
             catch (Exception ex)
             {
