@@ -163,7 +163,7 @@ namespace SelmeLor
         /// </summary>
         public static MplBlockInfoData MergeMpl(MplBlockInfoData pickedMpl, MplBlockInfoData radioMpl)
         {
-            if (CommonUtility.CheckIfMPLArraysMatch(pickedMpl, radioMpl) || pickedMpl.NumberOfMplEntries > radioMpl.NumberOfMplEntries)
+            if (pickedMpl.NumberOfMplEntries >= radioMpl.NumberOfMplEntries)
             {
                 return pickedMpl;
             }
@@ -190,14 +190,13 @@ namespace SelmeLor
             MplBlockInfoData first = CommonUtility.BuildMPLData(firstList);
             MplBlockInfoData second = CommonUtility.BuildMPLData(secondList);
 
-            return CommonUtility.CheckIfMPLArraysMatch(first, second)
-                && Enumerable.Range(0, first.NumberOfMplEntries).All(entry => MplEntriesMatch(first.MplDataArray[entry], second.MplDataArray[entry]));
+            return CommonUtility.CheckIfMPLArraysMatch(first, second);
         }
 
         /// <summary>
         /// True when two MPL entries have the same fields.
         /// </summary>
-        private static bool MplEntriesMatch(MplData first, MplData second)
+        internal static bool MplEntriesMatch(MplData first, MplData second)
         {
             return first.MplAlias == second.MplAlias
                 && first.RxTaSquelchType == second.RxTaSquelchType

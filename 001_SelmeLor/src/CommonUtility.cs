@@ -135,7 +135,7 @@ namespace SelmeLor
             bool areSame = false;
             bool chanSame = false;
             int zoneNums = 0;
-            if (clonedZones.Count != writtenZones.Count)
+            if (clonedZones.Count != writtenZones.Count || clonedZones.Count == 0)
             {
                 return areSame;
             }
@@ -187,7 +187,8 @@ namespace SelmeLor
             bool matchMpl = false;
             bool areSame = false;
 
-            if (clonedMplData.NumberOfMplEntries != writtenMplData.NumberOfMplEntries)
+            if (clonedMplData.NumberOfMplEntries != writtenMplData.NumberOfMplEntries
+                || !Enumerable.Range(0, clonedMplData.NumberOfMplEntries).All(entry => CloneRules.MplEntriesMatch(clonedMplData.MplDataArray[entry], writtenMplData.MplDataArray[entry])))
             {
                 areSame = true;
             }

@@ -53,7 +53,7 @@ namespace SelmeLor
 
                 // Create the XML document.
                 XmlDocument doc = new XmlDocument();
-                doc.CreateXmlDeclaration("1.0", "UTF-8", null);
+                doc.AppendChild(doc.CreateXmlDeclaration("1.0", "UTF-8", null));
 
                 XmlElement root = doc.CreateElement(string.Empty, "settings", string.Empty);
                 doc.AppendChild(root);

@@ -44,7 +44,15 @@ namespace SelmeLor
             {
                 folderPathTextBox.Text = dlg.FolderName;
                 FolderPathSetting = folderPathTextBox.Text.Trim();
-                SaveStringToXML(FolderPathSetting);
+                try
+                {
+                    SaveStringToXML(FolderPathSetting);
+                }
+                catch (Exception ex) when (ex is NullReferenceException || ex is System.Xml.XmlException)
+                {
+                    MessageBox.Show("The settings file is corrupted. Please delete the ToolSettings.xml file found in the Settings folder and reboot the application.", "Error", MessageBoxButton.OK, MessageBoxImage.Error);
+                    return;
+                }
                 InfoLabel.Visibility = Visibility.Visible;
                 InfoLabel.Content = "Folder saved.";
             }

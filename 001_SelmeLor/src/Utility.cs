@@ -338,7 +338,7 @@ namespace SelmeLor
                     MessageBox.Show("The settings file cannot be found. Check the Settings folder to see if ToolSettings.xml file exists, and reboot the application if it does not exist.", "Error", MessageBoxButton.OK, MessageBoxImage.Error);
                 }
             }
-            catch (NullReferenceException)
+            catch (Exception ex) when (ex is NullReferenceException || ex is XmlException)
             {
                 MessageBox.Show("The settings file is corrupted. Please delete the ToolSettings.xml file found in the Settings folder and reboot the application.", "Error", MessageBoxButton.OK, MessageBoxImage.Error);
             }
