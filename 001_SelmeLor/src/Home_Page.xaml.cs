@@ -44,12 +44,12 @@ namespace SelmeLor
         private void ValidateXmlSettingFile()
         {
             // configuration file path and name
-            string toolSettingsPath = Directory.GetCurrentDirectory() + "\\Settings\\ToolSettings.xml";
+            string toolSettingsPath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + "\\Settings\\ToolSettings.xml";
 
             if (!File.Exists(toolSettingsPath))
             {
                 // Create settings directory if folder does not exist
-                Directory.CreateDirectory(Directory.GetCurrentDirectory() + "\\Settings");
+                Directory.CreateDirectory(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + "\\Settings");
 
                 // Create the XML document.
                 XmlDocument doc = new XmlDocument();

@@ -21,7 +21,7 @@ namespace SelmeLor
     {
         private string GetSaveFolderPath()
         {
-            string currentAssemblyDirectory = Directory.GetCurrentDirectory();
+            string currentAssemblyDirectory = Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location);
             if (currentAssemblyDirectory == null)
             {
                 throw new InvalidOperationException("Error retrieving the application path.");
@@ -59,7 +59,7 @@ namespace SelmeLor
         }
         private void SaveStringToXML(string SaveFolder)
         {
-            string currentAssemblyDirectory = Directory.GetCurrentDirectory();
+            string currentAssemblyDirectory = Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location);
             if (currentAssemblyDirectory == null)
             {
                 throw new InvalidOperationException("Error retrieving the Telvirix Cloning Tool application path.");

@@ -298,7 +298,7 @@ namespace SelmeLor
             set { folderPathSetting = value; }
         }
 
-        private string path = Directory.GetCurrentDirectory() + "\\Settings\\ToolSettings.xml";
+        private string path = Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location) + "\\Settings\\ToolSettings.xml";
 
         public SettingsWindow()
         { 
