@@ -53,6 +53,11 @@ namespace SelmeLor
                     MessageBox.Show("The settings file is corrupted. Please delete the ToolSettings.xml file found in the Settings folder and reboot the application.", "Error", MessageBoxButton.OK, MessageBoxImage.Error);
                     return;
                 }
+                catch (Exception ex) when (ex is IOException || ex is UnauthorizedAccessException)
+                {
+                    MessageBox.Show("The save folder could not be written to the ToolSettings.xml file found in the Settings folder. " + ex.Message, "Error", MessageBoxButton.OK, MessageBoxImage.Error);
+                    return;
+                }
                 InfoLabel.Visibility = Visibility.Visible;
                 InfoLabel.Content = "Folder saved.";
             }

@@ -357,7 +357,11 @@ namespace SelmeLor
                     xmlDoc.Save(path);
                 }
             }
-            catch { }
+            catch
+            {
+                if (IsVisible)
+                    MessageBox.Show("The save folder could not be written to the ToolSettings.xml file found in the Settings folder. Check that the file can be written and holds the savefolder setting.", "Error", MessageBoxButton.OK, MessageBoxImage.Error);
+            }
         }
 
         protected override void OnClosing(System.ComponentModel.CancelEventArgs e) //override when windows closing
