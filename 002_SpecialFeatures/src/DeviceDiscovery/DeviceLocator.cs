@@ -50,6 +50,7 @@ namespace SpecialFeatures.DeviceDiscovery
             networkInterfaces = NetworkInterface.GetAllNetworkInterfaces();
             torlalioInterfaces = new List<NetworkInterface>();
             DevInfo = new DeviceInfo("", "", "", "", true);
+            bool addressMissing = false;
 
             try
             {
@@ -75,7 +76,7 @@ namespace SpecialFeatures.DeviceDiscovery
                                 }
                                 else
                                 {
-                                    return null;
+                                    addressMissing = true;
                                 }
                             }
                             else if (ip4Prop != null)
@@ -90,7 +91,7 @@ namespace SpecialFeatures.DeviceDiscovery
                                 }
                                 else
                                 {
-                                    return null;
+                                    addressMissing = true;
                                 }
                             }
                         }
@@ -103,7 +104,8 @@ namespace SpecialFeatures.DeviceDiscovery
                 throw new CommonCommunicationsException("Error connecting to device. " + ex.Message);
             }
 
-            return DevInfo;
+            // No device until one of the found interfaces has been given an address
+            return addressMissing && DevInfo.IPAddress == "" ? null : DevInfo;
         }
     }
 }
