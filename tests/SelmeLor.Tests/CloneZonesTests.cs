@@ -22,7 +22,9 @@ namespace SelmeLor.Tests
             QueryCloneInfoReplyData info = device.QueryClonableZonesInfo(exists.NumberOfClonableZones);
             MplBlockInfoData mpl = device.ReadMplBlockInfo();
             Zone source = ZoneData.ReadZone(device, info.ZoneInfoList[0], "", exists, mpl);
-            source.ZoneName = source.ZoneName_UI = "Fire Ops 2";
+            source.ZoneName = source.ZoneName_UI = "Fire Ops Nº2";
+            source.zone_channels[0].channelName = source.zone_channels[0].channelName_UI = "Estación";
+            source.mplList.mplEntryArray[0].mplAlias = "PL Nº1";
             source.zone_channels[1].Conventional_Personality.txFrequency = 154310000 / 5;
 
             ObservableCollection<Zone> targets = CloneRules.BuildTargetZones(exists, info);
@@ -32,7 +34,7 @@ namespace SelmeLor.Tests
                                CommonUtility.BuildZoneData(new ObservableCollection<Zone> { dropped }, ""));
 
             QueryCloneInfoReplyData infoAfter = device.QueryClonableZonesInfo(exists.NumberOfClonableZones);
-            Assert.Equal(new[] { "Fire Ops", "Police", "Fire Ops 2" }, infoAfter.ZoneInfoList.Select(zone => zone.ZoneName));
+            Assert.Equal(new[] { "Fire Ops", "Police", "Fire Ops Nº2" }, infoAfter.ZoneInfoList.Select(zone => zone.ZoneName));
             Zone readBack = ZoneData.ReadZone(device, infoAfter.ZoneInfoList[2], "", exists, device.ReadMplBlockInfo());
             Assert.Equivalent(dropped, readBack, strict: true);
         }

@@ -105,7 +105,7 @@ namespace SpecialFeatures.Protocol
                     byte[] zoneAlias = new byte[(int)this.zoneAliasSize];
                     Buffer.BlockCopy(zoneArray, ++syncZoneIndex, zoneAlias, 0, (int)this.zoneAliasSize);   // 5    CH_Clone_Zone_Alias(X Byte(s))
                     string s1 = "";
-                    foreach (char c in Encoding.UTF8.GetString(zoneAlias, 0, zoneAlias.Length).ToCharArray())
+                    foreach (char c in (this.zoneAliasCharEncoding == 1 ? Encoding.BigEndianUnicode : Encoding.UTF8).GetString(zoneAlias, 0, zoneAlias.Length).ToCharArray())
                     {
                         if (c == 0)
                         {

@@ -269,7 +269,7 @@ namespace SpecialFeatures.RcmpMessageData
             }
             else if (encodeType == 1)
             {
-                mDecodedAlias = Encoding.UTF8.GetString(aliasData).ToString();
+                mDecodedAlias = Encoding.BigEndianUnicode.GetString(aliasData).ToString();
             }
 
             foreach (var character in mDecodedAlias)

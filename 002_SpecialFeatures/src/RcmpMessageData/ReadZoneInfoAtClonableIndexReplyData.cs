@@ -49,7 +49,7 @@ namespace SpecialFeatures.RcmpMessageData
             if (encodeType == 0x00)
                 alias = Encoding.ASCII.GetString(aliasData);
             else if (encodeType == 0x01)
-                alias = Encoding.UTF8.GetString(aliasData);
+                alias = Encoding.BigEndianUnicode.GetString(aliasData);
 
             foreach (Char c in alias)
             {
