@@ -1,7 +1,9 @@
+using System.Collections.ObjectModel;
 using System.Xml.Linq;
 using System.Xml.Serialization;
 using SelmeLor;
 using SpecialFeatures.Common;
+using SpecialFeatures.Protocol;
 using SpecialFeatures.RcmpMessageData;
 using Xunit;
 
@@ -70,6 +72,23 @@ namespace SelmeLor.Tests
             {
                 Directory.Delete(folder, true);
             }
+        }
+
+        [Fact]
+        public void ReadZones_ZoneWithoutChannels_IsReadWithNoChannels()
+        {
+            using StandInSession session = new StandInSession();
+            ITorlalioDevice device = session.Device;
+            QueryClonnableZonesExistReplyData exists = device.QueryClonableZonesExists();
+            QueryCloneInfoReplyData info = device.QueryClonableZonesInfo(exists.NumberOfClonableZones);
+            MplBlockInfoData mpl = device.ReadMplBlockInfo();
+            Zone empty = ZoneData.ReadZone(device, info.ZoneInfoList[0], "", exists, mpl);
+            empty.zone_channels.Clear();
+            device.CloneDevice(mpl, CommonUtility.BuildZoneData(new ObservableCollection<Zone> { CloneRules.ApplyDrop(empty, CloneRules.BuildTargetZones(exists, info)[2]) }, ""));
+
+            ZoneQueryInfo emptied = device.QueryClonableZonesInfo(exists.NumberOfClonableZones).ZoneInfoList[2];
+            Assert.Equal(0, emptied.NumChannels);
+            Assert.Empty(ZoneData.ReadZone(device, emptied, "", exists, mpl).zone_channels);
         }
 
         [Fact]

@@ -23,7 +23,7 @@ namespace SpecialFeatures.RcmpMessageData
         public int TopDisplayChanAliasCharEncoding { get; set; }
         public int TopDisplayChannelAliasSize { get; set; }
         public int ChanDataStructureSize { get; set; }
-        public ChannelData[] ChannelsArray { get; set; }
+        public ChannelData[] ChannelsArray { get; set; } = new ChannelData[0];
         public ReadZoneInfoAtClonableIndexReplyData(byte[] ZoneInfoAtClonableIndexReply)
         {
             MapClonableZonesRadioDataToFields(ZoneInfoAtClonableIndexReply);
