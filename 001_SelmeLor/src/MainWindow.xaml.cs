@@ -48,6 +48,11 @@ namespace SelmeLor
 					if (result == MessageBoxResult.Yes)
 					{
 						nav?.OnSaveZone_Button(this, new RoutedEventArgs());
+						if (nav!.isSaved == false)
+						{
+							e.Cancel = true;
+							return;
+						}
 					}
 					else if (result == MessageBoxResult.Cancel)
 					{
