@@ -157,9 +157,15 @@ namespace SelmeLor
                 try
                 {
                     string files = "";
+                    HashSet<string> filePaths = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
                     foreach (Zone zone in zones)
                     {
                         string filePath = ZoneData.FilePath(folder, zone.ZoneName);
+                        if (!filePaths.Add(filePath))
+                        {
+                            // Another zone of this read has the same file name: this one is kept beside it, named with its clonable index too
+                            filePath = ZoneData.FilePath(folder, zone.ZoneName + "_" + zone.clonableZoneIndex);
+                        }
                         ZoneData.Save(zone, filePath);
                         files += Environment.NewLine + Path.GetFileName(filePath);
                     }
