@@ -75,7 +75,7 @@ namespace SelmeLor.Tests
         }
 
         [Fact]
-        public void ReadZones_ZoneWithoutChannels_IsReadWithNoChannels()
+        public void ReadZones_ZoneWithoutChannelsOnARadioWithoutMplEntries_IsReadEmpty()
         {
             using StandInSession session = new StandInSession();
             ITorlalioDevice device = session.Device;
@@ -84,11 +84,13 @@ namespace SelmeLor.Tests
             MplBlockInfoData mpl = device.ReadMplBlockInfo();
             Zone empty = ZoneData.ReadZone(device, info.ZoneInfoList[0], "", exists, mpl);
             empty.zone_channels.Clear();
-            device.CloneDevice(mpl, CommonUtility.BuildZoneData(new ObservableCollection<Zone> { CloneRules.ApplyDrop(empty, CloneRules.BuildTargetZones(exists, info)[2]) }, ""));
+            device.CloneDevice(new MplBlockInfoData { MplAliasSize = mpl.MplAliasSize, MplDataStructureSize = mpl.MplDataStructureSize }, CommonUtility.BuildZoneData(new ObservableCollection<Zone> { CloneRules.ApplyDrop(empty, CloneRules.BuildTargetZones(exists, info)[2]) }, ""));
 
             ZoneQueryInfo emptied = device.QueryClonableZonesInfo(exists.NumberOfClonableZones).ZoneInfoList[2];
             Assert.Equal(0, emptied.NumChannels);
-            Assert.Empty(ZoneData.ReadZone(device, emptied, "", exists, mpl).zone_channels);
+            Zone read = ZoneData.ReadZone(device, emptied, "", exists, device.ReadMplBlockInfo());
+            Assert.Empty(read.zone_channels);
+            Assert.Empty(read.mplList.mplEntryArray);
         }
 
         [Fact]

@@ -39,7 +39,7 @@ namespace SpecialFeatures.RcmpMessageData
         /// <summary>
         ///     MPL Data
         /// </summary>
-        private MplData[] mplDataArray;
+        private MplData[] mplDataArray = new MplData[0];
 
         public int MplAliasCharEncoding { get => mplAliasCharEncoding; set => mplAliasCharEncoding = value; }
         public int MplAliasSize { get => mplAliasSize; set => mplAliasSize = value; }
