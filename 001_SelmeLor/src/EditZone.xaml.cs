@@ -44,6 +44,8 @@ namespace SelmeLor
         {
             InitializeComponent();
             this.filepath = filepath;
+            // The frame's own Back (Alt+Left, the mouse's Back button) asks to save first, as the Back button does.
+            CommandBindings.Add(new System.Windows.Input.CommandBinding(System.Windows.Input.NavigationCommands.BrowseBack, OnBack_Button));
         }
 
         #endregion

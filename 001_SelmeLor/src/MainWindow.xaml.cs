@@ -40,6 +40,9 @@ namespace SelmeLor
             if (frame.Content.GetType() == typeof(EditZone))
             {
 				EditZone? nav = frame.Content as EditZone;
+				// A value still being typed is taken (or refused) as when its box loses focus.
+				if (System.Windows.Input.Keyboard.FocusedElement is TextBox box)
+					box.RaiseEvent(new RoutedEventArgs(LostFocusEvent, box));
 
 				if (nav!.isSaved == false && nav.changed == true)
 				{
