@@ -176,6 +176,9 @@ namespace SelmeLor
         /// </summary>
         private void OnBack_Button(object sender, RoutedEventArgs e)
         {
+            // A value still being typed (Alt+Left leaves focus in its box) is taken or refused first.
+            if (System.Windows.Input.Keyboard.FocusedElement is TextBox box)
+                box.RaiseEvent(new RoutedEventArgs(LostFocusEvent, box));
             if (isSaved == false && changed == true)
             {
                 MessageBoxResult result = MessageBox.Show("Do you want to save the file ?", "Confirmation",

@@ -555,12 +555,14 @@ namespace SelmeLor
         }
         private void Settings_Click(object sender, RoutedEventArgs e)
         {
-            SettingsWindow oWin = new SettingsWindow();
+            // One settings window: the one shown before (perhaps hidden behind this one) is shown again.
+            SettingsWindow oWin = System.Windows.Application.Current.Windows.OfType<SettingsWindow>().FirstOrDefault(w => w.IsLoaded) ?? new SettingsWindow();
 
             if (!string.IsNullOrEmpty(oWin.FolderPathSetting))
             {
                 oWin.WindowStartupLocation = WindowStartupLocation.CenterScreen;
                 oWin.Show();
+                oWin.Activate();
             }
         }
     }

@@ -1,3 +1,4 @@
+using CommonError.CommsErrors;
 using SpecialFeatures.Common;
 using SpecialFeatures.Protocol;
 using SpecialFeatures.RcmpMessageData;
@@ -110,6 +111,10 @@ namespace SelmeLor
             try
             {
                 ITorlalioDevice device = ZoneData.OpenRadio(out commsChannel);
+                if (!CommonUtility.CheckIfModelIdsMatch(ReadDeviceSerialNumber, device.ReadSerialNumber()))
+                {
+                    throw new CommonCommunicationsException("The connected radio is not the radio that was read. Please go back and read the radio again.");
+                }
                 foreach (ClonableZoneRow row in rows)
                 {
                     zoneName = row.ZoneName;

@@ -366,7 +366,9 @@ namespace SelmeLor
 
         protected override void OnClosing(System.ComponentModel.CancelEventArgs e) //override when windows closing
         {
-            Save();
+            // Only the shown window saves: the ones made to read the folder (closed at shutdown) keep an old one.
+            if (IsVisible)
+                Save();
             Visibility = Visibility.Hidden;
             e.Cancel = true;
         }
