@@ -359,8 +359,7 @@ namespace SelmeLor
             }
             catch
             {
-                if (IsVisible)
-                    MessageBox.Show("The save folder could not be written to the ToolSettings.xml file found in the Settings folder. Check that the file can be written and holds the savefolder setting.", "Error", MessageBoxButton.OK, MessageBoxImage.Error);
+                MessageBox.Show("The save folder could not be written to the ToolSettings.xml file found in the Settings folder. Check that the file can be written and holds the savefolder setting.", "Error", MessageBoxButton.OK, MessageBoxImage.Error);
             }
         }
 
