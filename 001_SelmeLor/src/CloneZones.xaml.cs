@@ -179,6 +179,8 @@ namespace SelmeLor
                     throw new CommonCommunicationsException("The connected radio is not the radio that was read. Please read the target radio before cloning.");
                 }
                 device.CloneDevice(mplData, zoneData);
+                // The radio now holds this MPL list: a next clone without a new read merges into it
+                mplBlockInfoData = mplData;
 
                 MessageBox.Show("The zones were cloned to the target radio successfully.", "Info!");
             }

@@ -38,7 +38,14 @@ namespace SelmeLor
             InitializeComponent();
 
             doc = new XDocument();
-            ValidateXmlSettingFile();
+            try
+            {
+                ValidateXmlSettingFile();
+            }
+            catch (Exception ex) when (ex is IOException || ex is UnauthorizedAccessException)
+            {
+                MessageBox.Show("The settings file could not be created in the Settings folder beside the program. " + ex.Message, "Error", MessageBoxButton.OK, MessageBoxImage.Error);
+            }
         }
 
         private void ValidateXmlSettingFile()
@@ -456,7 +463,16 @@ namespace SelmeLor
                     if (filepath != "")
                     {
                         File_Operations file = new File_Operations();
-                        string xmlContent = file.Text_Read(filepath);
+                        string xmlContent;
+                        try
+                        {
+                            xmlContent = file.Text_Read(filepath);
+                        }
+                        catch (Exception ex) when (ex is IOException || ex is UnauthorizedAccessException)
+                        {
+                            MessageBox.Show("The zone file could not be read. " + ex.Message, "Error", MessageBoxButton.OK, MessageBoxImage.Error);
+                            return;
+                        }
 
                         Zone zone_data = (Zone)LoadFile(xmlContent, filepath);
 
