@@ -71,7 +71,7 @@ namespace SelmeLor
                 root.AppendChild(daName);
 
                 XmlElement folder = doc.CreateElement(string.Empty, "savefolder", string.Empty);
-                XmlText folderText = doc.CreateTextNode(Directory.GetCurrentDirectory());
+                XmlText folderText = doc.CreateTextNode(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location));
                 folder.AppendChild(folderText);
                 root.AppendChild(folder);
 
