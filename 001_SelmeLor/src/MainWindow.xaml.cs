@@ -41,7 +41,7 @@ namespace SelmeLor
             {
 				EditZone? nav = frame.Content as EditZone;
 				// A value still being typed is taken (or refused) as when its box loses focus.
-				if (System.Windows.Input.Keyboard.FocusedElement is TextBox box)
+				if (System.Windows.Input.FocusManager.GetFocusedElement(this) is TextBox box)
 					box.RaiseEvent(new RoutedEventArgs(LostFocusEvent, box));
 
 				if (nav!.isSaved == false && nav.changed == true)
